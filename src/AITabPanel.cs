@@ -365,8 +365,8 @@ namespace AlviMex
             LinearGradientBrush brushTextB;
             brushTextB = new LinearGradientBrush(new Rectangle(0, 0, _width, _height), _ToColorB,
               _FromColorB, LinearGradientMode.ForwardDiagonal);
-            float[] bendpos = { 2f };
-            float[] bendpos2 = { 5f, 11f };
+            float[] bendpos = { 0f, 1f };
+            float[] bendpos2 = { 0f, 1f };
             Blend bendBlend = new Blend();
             bendBlend.Factors = bendpos;
             bendBlend.Positions = bendpos2;

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing;
@@ -41,9 +42,9 @@ namespace AlviMex.Tests
 
         static void AssertBetween(Color from, Color to, Color actual)
         {
-            Assert.InRange(actual.R, System.Math.Min(from.R, to.R), System.Math.Max(from.R, to.R));
-            Assert.InRange(actual.G, System.Math.Min(from.G, to.G), System.Math.Max(from.G, to.G));
-            Assert.InRange(actual.B, System.Math.Min(from.B, to.B), System.Math.Max(from.B, to.B));
+            Assert.InRange(actual.R, Math.Min(from.R, to.R), Math.Max(from.R, to.R));
+            Assert.InRange(actual.G, Math.Min(from.G, to.G), Math.Max(from.G, to.G));
+            Assert.InRange(actual.B, Math.Min(from.B, to.B), Math.Max(from.B, to.B));
         }
 
         static int TabRight(Bitmap bitmap)

@@ -34,6 +34,7 @@ namespace AlviMex
             {
                 Graphics ctrlG = this.CreateGraphics();
                 this.DesignDPI = (int)ctrlG.DpiX;
+                ctrlG.Dispose();
             }
         }
         private System.Drawing.Color _TopBendFrom;
@@ -441,6 +442,15 @@ namespace AlviMex
             ctrlG.DrawLine(p1, left + ovalDimA / 2, _height - top * 2, _width - left - ovalDimA / 2, _height - top * 2);
             ctrlG.DrawLine(p1, left, top + ovalDimA / 2, left, _height - top * 2 - ovalDimA / 2);
             ctrlG.DrawLine(p1, _width - left, top + ovalDimA / 2, _width - left, _height - top * 2 - ovalDimA / 2);
+            myGraph.Dispose();
+            regText.Dispose();
+            brushTextB.Dispose();
+            bendGraph.Dispose();
+            bendGraph2.Dispose();
+            bendRegTxt.Dispose();
+            bendBrush.Dispose();
+            bendPen.Dispose();
+            p1.Dispose();
         }
 
 

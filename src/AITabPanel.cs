@@ -366,12 +366,12 @@ namespace AlviMex
             LinearGradientBrush brushTextB;
             brushTextB = new LinearGradientBrush(new Rectangle(0, 0, _width, _height), _ToColorB,
               _FromColorB, LinearGradientMode.ForwardDiagonal);
-            float[] bendpos = { 0f, 1f };
-            float[] bendpos2 = { 0f, 1f };
-            Blend bendBlend = new Blend();
-            bendBlend.Factors = bendpos;
-            bendBlend.Positions = bendpos2;
-            brushTextB.Blend = bendBlend;
+            float[] blendFactors = { 0f, 1f };
+            float[] blendPositions = { 0f, 1f };
+            Blend bodyBlend = new Blend();
+            bodyBlend.Factors = blendFactors;
+            bodyBlend.Positions = blendPositions;
+            brushTextB.Blend = bodyBlend;
             ctrlG.FillRegion(brushTextB, regText);
             float dpi = e.Graphics.DpiX;
             // Header size is scaled by the ratio of the current DPI to the design DPI. For

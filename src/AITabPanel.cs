@@ -358,21 +358,21 @@ namespace AlviMex
             myGraph.AddArc(left, _height - top * 2 - ovalDimA, ovalDimA, ovalDimA, 90, 90);
             myGraph.AddLine(left, _height - top * 2 - ovalDimA, left, top + ovalDimA / 2);
 
-            Region regText;
-            regText = new Region(myGraph);
+            Region bodyRegion;
+            bodyRegion = new Region(myGraph);
 
 
 
-            LinearGradientBrush brushTextB;
-            brushTextB = new LinearGradientBrush(new Rectangle(0, 0, _width, _height), _ToColorB,
+            LinearGradientBrush bodyBrush;
+            bodyBrush = new LinearGradientBrush(new Rectangle(0, 0, _width, _height), _ToColorB,
               _FromColorB, LinearGradientMode.ForwardDiagonal);
             float[] blendFactors = { 0f, 1f };
             float[] blendPositions = { 0f, 1f };
             Blend bodyBlend = new Blend();
             bodyBlend.Factors = blendFactors;
             bodyBlend.Positions = blendPositions;
-            brushTextB.Blend = bodyBlend;
-            ctrlG.FillRegion(brushTextB, regText);
+            bodyBrush.Blend = bodyBlend;
+            ctrlG.FillRegion(bodyBrush, bodyRegion);
             float dpi = e.Graphics.DpiX;
             // Header size is scaled by the ratio of the current DPI to the design DPI. For
             // example, 30 designed at 96 and drawn at 144 gives 144 / 96 * 30 = 45. A design DPI
@@ -411,8 +411,8 @@ namespace AlviMex
             bendGraph.AddArc((bendleft + (bendslope * 3) + g_width), top, bendslope, bendheight, 180, 90);
             // Closes the tab along the top edge, back to its starting x of bendleft.
             bendGraph.AddLine((bendleft + (bendslope * 4) + g_width), top, bendleft, top);
-            Region bendRegTxt;
-            bendRegTxt = new Region(bendGraph);
+            Region bendRegion;
+            bendRegion = new Region(bendGraph);
 
             LinearGradientBrush bendBrush;
             bendBrush = new LinearGradientBrush(new Rectangle(0, 0, _width, TopPanelHeight), _FromColor,
@@ -422,7 +422,7 @@ namespace AlviMex
             // This setting applies only from this point on, so the header fill and all borders are
             // antialiased but the body fill above is not.
             ctrlG.SmoothingMode = SmoothingMode.HighQuality;
-            ctrlG.FillRegion(bendBrush, bendRegTxt);
+            ctrlG.FillRegion(bendBrush, bendRegion);
 
             //BORDER DRAW
             Pen bendPen;
@@ -443,11 +443,11 @@ namespace AlviMex
             ctrlG.DrawLine(p1, left, top + ovalDimA / 2, left, _height - top * 2 - ovalDimA / 2);
             ctrlG.DrawLine(p1, _width - left, top + ovalDimA / 2, _width - left, _height - top * 2 - ovalDimA / 2);
             myGraph.Dispose();
-            regText.Dispose();
-            brushTextB.Dispose();
+            bodyRegion.Dispose();
+            bodyBrush.Dispose();
             bendGraph.Dispose();
             bendGraph2.Dispose();
-            bendRegTxt.Dispose();
+            bendRegion.Dispose();
             bendBrush.Dispose();
             bendPen.Dispose();
             p1.Dispose();

@@ -377,14 +377,14 @@ namespace AlviMex
             // Header size is scaled by the ratio of the current DPI to the design DPI. For
             // example, 30 designed at 96 and drawn at 144 gives 144 / 96 * 30 = 45. A design DPI
             // of 0 leaves the size unscaled.
-            int g_height = _TopPanelHeight + 0;
+            int headerHeight = _TopPanelHeight;
             if (_designDPI > 0.0f)
-                g_height = (int)(dpi / _designDPI * g_height);
-            int g_width = _TopPanelWidth + 0;
+                headerHeight = (int)(dpi / _designDPI * headerHeight);
+            int headerWidth = _TopPanelWidth;
             if (_designDPI > 0.0f)
-                g_width = (int)(dpi / _designDPI * g_width);
+                headerWidth = (int)(dpi / _designDPI * headerWidth);
             int bendheight;
-            bendheight = g_height / 2;
+            bendheight = headerHeight / 2;
             int bendslope;
             bendslope = 6;
             int bendleft;
@@ -401,16 +401,16 @@ namespace AlviMex
             bendGraph.AddPath(bendGraph2, true);
             // Bottom edge of the tab sits at top + bendheight/2 + bendheight. With a header height
             // of 30, bendheight is 15, so y = 2 + 7 + 15 = 24, and the edge runs from x = 20 to x
-            // = 20 + g_width.
-            bendGraph.AddLine(bendleft + (bendslope * 2), top + (bendheight / 2) + (bendheight), bendleft + (bendslope * 2) + g_width, top + (bendheight / 2) + (bendheight));
+            // = 20 + headerWidth.
+            bendGraph.AddLine(bendleft + (bendslope * 2), top + (bendheight / 2) + (bendheight), bendleft + (bendslope * 2) + headerWidth, top + (bendheight / 2) + (bendheight));
             bendGraph2.Reset();
-            bendGraph2.AddArc((bendleft + (bendslope * 2) + g_width), top + (bendheight / 2), bendslope, bendheight, 0, 90);
+            bendGraph2.AddArc((bendleft + (bendslope * 2) + headerWidth), top + (bendheight / 2), bendslope, bendheight, 0, 90);
             // Reversed so that the third curve starts where the bottom edge of the tab ends.
             bendGraph2.Reverse();
             bendGraph.AddPath(bendGraph2, true);
-            bendGraph.AddArc((bendleft + (bendslope * 3) + g_width), top, bendslope, bendheight, 180, 90);
+            bendGraph.AddArc((bendleft + (bendslope * 3) + headerWidth), top, bendslope, bendheight, 180, 90);
             // Closes the tab along the top edge, back to its starting x of bendleft.
-            bendGraph.AddLine((bendleft + (bendslope * 4) + g_width), top, bendleft, top);
+            bendGraph.AddLine((bendleft + (bendslope * 4) + headerWidth), top, bendleft, top);
             Region bendRegion;
             bendRegion = new Region(bendGraph);
 
